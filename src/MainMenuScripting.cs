@@ -917,26 +917,51 @@ public class MainMenuScripting : MonoBehaviour
 	}
 	
 	public void removeAdsbtn(){
-      
+        if (InAppStore.Purchase("remove_ads"))
+        {
+            PlayerPrefs.SetInt("RemoveAds", 1);
+            _ads_manager.Instance.hideBanner(false);
+        }
     }
 
     public void unlocklevels()
     {
-     
+        if (InAppStore.Purchase("unlock_levels"))
+        {
+            for (int stage = 1; stage < 6; stage++)
+            {
+                for (int level = 1; level < 5; level++)
+                {
+                    PlayerPrefs.SetInt("UnlockLevel" + stage + level, 1);
+                }
+            }
+        }
     }
 
     public void unlockweaponss()
     {
-     
+        if (InAppStore.Purchase("unlock_weapons"))
+        {
+            for (int i = 0; i < 5; i++)
+            {
+                PlayerPrefs.SetInt("Bweapon" + i, 1);
+            }
+        }
     }
 
     public void deal1()
     {
-   
+        if (InAppStore.Purchase("deal1"))
+        {
+            PlayerPrefs.SetInt("TotalCash", PlayerPrefs.GetInt("TotalCash") + 5000);
+        }
     }
     public void deal2()
     {
-        
+        if (InAppStore.Purchase("deal2"))
+        {
+            PlayerPrefs.SetInt("TotalGold", PlayerPrefs.GetInt("TotalGold") + 20);
+        }
     }
     public void deals3()
     {
