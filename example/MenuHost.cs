@@ -18,14 +18,16 @@ public class MenuHost
 		foreach (FieldInfo field in typeof(MainMenuScripting).GetFields(BindingFlags.Public | BindingFlags.Instance))
 		{
 			if (field.FieldType == typeof(GameObject))
-				field.SetValue(menu, new GameObject(field.Name));
+			{
+				GameObject gameObject = new GameObject(field.Name);
+				gameObject.SetActive(field.Name is "StartB" or "ExitB" or "StartLevelB");
+				field.SetValue(menu, gameObject);
+			}
 			else if (field.FieldType == typeof(Text))
 				field.SetValue(menu, new GameObject(field.Name).AddComponent<Text>());
 			else if (field.FieldType == typeof(Image))
 				field.SetValue(menu, new GameObject(field.Name).AddComponent<Image>());
 		}
-		foreach (FieldInfo field in typeof(MainMenuScripting).GetFields().Where(f => f.FieldType == typeof(GameObject)))
-			((GameObject)field.GetValue(menu)).SetActive(field.Name is "StartB" or "ExitB" or "StartLevelB");
 
 		for (int i = 0; i < 5; i++)
 		{
