@@ -51,7 +51,6 @@ public class MenuHost
 		menu.selected = new Sprite { name = "selected" };
 		menu.unselected = new Sprite { name = "unselected" };
 		menu.soundOnOff = new[] { new Sprite { name = "soundOn" }, new Sprite { name = "soundOff" } };
-		menu.allAudios = new AudioSource[0];
 		menu.rateURL = "https://example.com/rate";
 		menu.PrivacyURL = "https://example.com/privacy";
 
