@@ -183,9 +183,9 @@ public class MainMenuScripting : MonoBehaviour
         TotalGoldText.text = PlayerPrefs.GetInt("TotalGold").ToString();
 
 
-        // Only levels 2..4 are toggled (j starts at 1, and child j is level j+1 on the panel).
-        // Child 0 is left alone here. The key concatenates stage and j, e.g. stage 2, j = 3 gives
-        // "UnlockLevel23".
+        // Level buttons 1..4 are children 1..4 of the panel, each made interactable by its
+        // UnlockLevel<stage><level> key. Child 0 is left alone here. The key concatenates stage
+        // and j, e.g. stage 2, j = 3 gives "UnlockLevel23".
         if (PlayerPrefs.GetInt("CurrentStage") == 1)
         {
             for (int j = 1; j < 5; j++)
